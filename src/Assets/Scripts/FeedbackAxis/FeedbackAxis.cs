@@ -113,15 +113,15 @@ public class FeedbackAxis
     {
         if (this.AxisSystem == enumerations.Axis.x)
         {
-            return this.NegativeSing ? enumerations.Direction.LEFT : enumerations.Direction.RIGHT;
+            return this.NegativeSing ? enumerations.Direction.left : enumerations.Direction.right;
         }
         else if (this.AxisSystem == enumerations.Axis.y)
         {
-            return this.NegativeSing ? enumerations.Direction.DOWN : enumerations.Direction.UP;
+            return this.NegativeSing ? enumerations.Direction.down : enumerations.Direction.up;
         }
         else if (this.AxisSystem == enumerations.Axis.z)
         {
-            return this.NegativeSing ? enumerations.Direction.BACKWARDS : enumerations.Direction.FORWARDS;
+            return this.NegativeSing ? enumerations.Direction.backwards : enumerations.Direction.forwards;
         }
         else
         {

@@ -40,14 +40,14 @@ namespace FuzzyLogic.logic
             {
                 foreach (Antecedent a in r.GetAntecedents())
                 {
-                    System.Diagnostics.Debug.WriteLine("Antecedent: " + a.GetVariableName() + " " + a.GetVariableValue());
+                    System.Diagnostics.Debug.WriteLine("Antecedent: " + a.GetInputName() + " " + a.GetMfName());
                 }
             }
             foreach (Rule r in rules)
             {
                 foreach (Consequence c in r.GetConsequences())
                 {
-                    System.Diagnostics.Debug.WriteLine("Concecuent: " + c.GetVariableName() + " " + c.GetVariableValue());
+                    System.Diagnostics.Debug.WriteLine("Concecuent: " + c.GetOutputName() + " " + c.GetMfName());
                 }
             }
         }
