@@ -4,7 +4,7 @@ internal static class Program
 {
     public static void LoadWaves(string file)
     {
-        var header = new EDFFile();
+        var header = new EDFFile(file);
         int numberDataRecords = header.Header.NumberOfDataRecords;
         int durationDataRecord = header.Header.DurationOfDataRecordInSeconds;
         int numberOfSignalsDataRecord = header.Header.NumberOfSignalsInDataRecord;
