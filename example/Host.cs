@@ -14,8 +14,8 @@ namespace Player
 {
     /// <summary>
     /// Plays Unity's part at run time: takes one typed command, feeds it to the scene as input, runs the
-    /// frames and tells what the screen would show: the Texts and Image colours that changed, scene changes
-    /// and what the scripts threw.
+    /// frames and tells what the screen would show: the Texts, Image colours, lights and head states that
+    /// changed, scene changes and what the scripts threw.
     /// </summary>
     public class Host
     {
@@ -85,7 +85,11 @@ namespace Player
                 case "slide":
                     Slider slider = Find<Slider>(Arg(1));
                     float value = Number(Arg(2));
-                    Engine.Guard("slide " + Arg(1), () => slider.value = value);
+                    Engine.Guard("slide " + Arg(1), () =>
+                    {
+                        slider.value = value;
+                        if (Scenes.PointerUp.TryGetValue(slider, out var release)) release();
+                    });
                     break;
                 case "scroll":
                     var scroll = new PointerEventData(EventSystem.current) { scrollDelta = new Vector2(0, Number(Arg(2))) };
@@ -148,12 +152,14 @@ namespace Player
                 foreach (Image i in go.GetComponents<Image>())
                     now[i] = go.name + " colour " + Colour(i.color) + (i.sprite == null ? "" : " sprite " + i.sprite.name) +
                              (i.fillAmount < 1 ? " fill " + i.fillAmount.ToString("0.##", CultureInfo.InvariantCulture) : "");
+                foreach (Light l in go.GetComponents<Light>()) now[l] = go.name + " light " + (l.enabled ? "on" : "off");
+                foreach (HeadController h in go.GetComponents<HeadController>()) now[h] = go.name + " state " + h.state;
                 if (all && go.tag == "Head") output.AppendLine("  head " + go.transform.parent?.name + "/" + go.name);
             }
             foreach (var pair in now)
                 if (all || !shown.TryGetValue(pair.Key, out string before) || before != pair.Value) output.AppendLine("  " + pair.Value);
             foreach (var pair in shown)
-                if (!now.ContainsKey(pair.Key)) output.AppendLine("  hidden " + pair.Value.Split(new[] { ':', ' ' })[0]);
+                if (!now.ContainsKey(pair.Key) && pair.Key != null) output.AppendLine("  hidden " + pair.Value.Split(new[] { ':', ' ' })[0]);
             shown.Clear();
             foreach (var pair in now) shown[pair.Key] = pair.Value;
         }

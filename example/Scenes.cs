@@ -18,6 +18,9 @@ namespace Player
     {
         static bool resourcesMade;
 
+        /// <summary>What a slider's EventTrigger calls when the pointer lets it go, after its value has changed.</summary>
+        public static readonly Dictionary<Slider, UnityEngine.Events.UnityAction> PointerUp = new Dictionary<Slider, UnityEngine.Events.UnityAction>();
+
         public static void Register()
         {
             Engine.RegisterScene("EEGMenu", Menu);
@@ -246,7 +249,7 @@ namespace Player
             time.minIntervalText = Make.Text("MinInterval", timeSlider);
             time.maxIntervalText = Make.Text("MaxInterval", timeSlider);
             time.handler = Make.Object("Handle", timeSlider);
-            slider.onValueChanged.AddListener(value => time.ChangeTime());
+            PointerUp[slider] = time.ChangeTime;
 
             Dropdown recordings = Make.Dropdown("RecordingsDropDown", canvas, "Recording", "Recording1", "Recording2", "Recording3", "Recording4", "Recording5", "Recording6");
             recordings.onValueChanged.AddListener(recordings.gameObject.AddComponent<RecordingsDropDown>().DropdownValueChanged);
