@@ -139,7 +139,7 @@ public class PlacementTests : SceneTest
         return string.Concat(points.Select(Click));
     }
 
-    static string[] Marks() => Object.FindObjectOfType<Controller>().TheHead.GetComponentsInChildrenTexts();
+    static string[] Marks() => Marks3d().Select(t => t.GetComponent<TextMesh>().text).ToArray();
 
     [Fact]
     public void P8_ALineIsDrawnInSectionsAndSavedWithMarks()
@@ -242,12 +242,4 @@ public class PlacementTests : SceneTest
         Assert.InRange(SceneData.electrodesMarks["Cz"], 0, 9);
         Assert.Equal("EEGResult", Engine.SceneName);
     }
-}
-
-static class MarkTexts
-{
-    /// <summary>The texts of the 3D marks on the head, in the order they were made.</summary>
-    public static string[] GetComponentsInChildrenTexts(this GameObject head) =>
-        Enumerable.Range(0, head.transform.childCount).Select(i => head.transform.GetChild(i).GetComponent<TextMesh>())
-            .Where(t => t != null).Select(t => t.text).ToArray();
 }

@@ -50,5 +50,12 @@ public abstract class SceneTest
 
     protected string Click(string point) => Run(point, "press 0", "release 0");
 
+    /// <summary>The 3D text marks of the lines on the head, in the order they were made.</summary>
+    protected static Transform[] Marks3d()
+    {
+        Transform head = Controller.Instance.TheHead.transform;
+        return Enumerable.Range(0, head.childCount).Select(head.GetChild).Where(t => t.GetComponent<TextMesh>() != null).ToArray();
+    }
+
     protected static Color ColorOf(string name) => Find<UnityEngine.UI.Image>(name).color;
 }
