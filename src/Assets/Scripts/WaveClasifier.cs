@@ -77,6 +77,7 @@ public class WaveClasiffier
             lastVoltage = voltages[0];
             var actualVoltage = voltages[1];
             var wasPositive = lastVoltage < actualVoltage;
+            lastVoltage = actualVoltage;
             for (int i=2; i<voltages.Count; i++) {
                 actualVoltage = voltages[i];
                 bool isPositive = lastVoltage < actualVoltage;

@@ -1,0 +1,118 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using FuzzyLogic.logic;
+using FuzzyLogic.logic.Rules;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The library jobs (L1 to L5): the classes the scenes compute with.</summary>
+public class LibraryTests : SceneTest
+{
+    public static string Recording(string name = "Recording.edf") =>
+        Path.Combine(Application.streamingAssetsPath, "waveFiles", "EDF+", name);
+
+    public static (string mark, double value) Evaluate(double distanceInCm, string method = "Weighted average method")
+    {
+        var fuzzy = new EEG_Evaluation(new List<double> { distanceInCm });
+        fuzzy.Execute(method);
+        string output = EEGParametersFuzzyLogic.output1Name;
+        return (fuzzy.getOutputFeedback(output), fuzzy.GetFuzzifiedOutput(output));
+    }
+
+    [Fact]
+    public void L1_FuzzyEvaluationByWeightedAverageAndCentroid()
+    {
+        Assert.Equal(("exact", 10), Evaluate(0.2));
+        var (mark, value) = Evaluate(5);
+        Assert.Equal("somewhat_more", mark);
+        Assert.Equal(5.381, value, 3);
+        Assert.Equal(5.357, Evaluate(5, "centroid method").value, 3);
+        Assert.Throws<Exception>(() => Evaluate(5, "mean of maxima"));
+
+        Rule first = new EEGParametersFuzzyLogic().GetRules()[0];
+        Assert.Equal(("Distance", "Perfect"), (first.GetAntecedents()[0].GetInputName(), first.GetAntecedents()[0].GetMfName()));
+        Assert.Equal(("Feedback", "exact"), (first.GetConsequences()[0].GetOutputName(), first.GetConsequences()[0].GetMfName()));
+    }
+
+    [Fact]
+    public void L2_WaveAnalysisFindsExtremesAndWavesOfEachBand()
+    {
+        var voltages = new List<float> { 1, 3, 2, -1, -4, -2, 2, 5, 1 };
+        var classifier = new WaveClasiffier();
+        Assert.Equal(new[] { 1, 4, 7 }, classifier.FindMinMax(voltages, null));
+        Assert.Equal(new[] { 1, 4, 7 }, classifier.FindPeaks(voltages, null));
+        WaveEnum.FindInfoVoltages(voltages, out float max, out int index, out float average);
+        Assert.Equal((5f, 7, 21 / 9f), (max, index, average));
+
+        // 5 Hz for two seconds: ten extremes a second, in the alpha band of this classifier only
+        var times = Enumerable.Range(0, 200).Select(i => i / 100f).ToList();
+        classifier.FindWaves(times.Select(t => (float)Math.Sin(2 * Math.PI * 5 * t + 0.3)).ToList(), times);
+        Wave alpha = classifier.waves.First(w => w.name == "alpha");
+        Assert.NotEmpty(alpha.originResults);
+        Assert.All(classifier.waves.Where(w => w != alpha), w => Assert.Empty(w.originResults));
+        alpha.SimplifyResults();
+        Assert.Equal(new[] { 0 }, alpha.originSimplified);
+        Assert.Equal(alpha.indexes.Count - 1, alpha.destSimpliefied.Single());
+
+        var window = new Window(3);
+        window.times = new double[] { 0.5, 0.6, 0.7 };
+        Assert.Equal((0.5, 0.7), (window.GetOrigin(), window.GetEnd()));
+    }
+
+    [Fact]
+    public void L3_WaveFileReaderReadsTextRecordingsByTime()
+    {
+        string pattern = Path.Combine(Path.GetTempPath(), "wave" + Guid.NewGuid().ToString("N"));
+        for (int chart = 0; chart < 2; chart++)
+            File.WriteAllLines(pattern + "_" + chart + ".txt", Enumerable.Range(0, 10).Select(i => (chart * 100 + i).ToString()));
+
+        var reader = new WaveFileReader(pattern, 2, 10, 1);
+        int origin = reader.GetChunks(0.2f, 0.5f, out List<List<float>> chunks);
+
+        Assert.Equal(2, origin);
+        Assert.Equal(new float[] { 102, 103, 104, 105 }, chunks[1]);
+        Assert.Equal(10, reader.times.Count);
+        Assert.Equal(Enumerable.Range(0, 10).Select(i => (float)i), WaveFileReader.ReadRecord(pattern + "_0.txt"));
+    }
+
+    [Fact]
+    public void L4_EdfRecordingsAreReadByChannelAndTime()
+    {
+        var file = new EEGFileController(Recording());
+        Assert.Equal(25, file.numberSignals);
+        Assert.Equal(new[] { "Fp1", "Fp2", "F7" }, file.signalNames.Take(3));
+        Assert.Equal("Hengitys", file.signalNames.Last());
+        Assert.Equal(80, file.GetMaxNumberSeconds());
+
+        file.GetVolagesAndTImes(21, out List<float> voltages, out List<float> times, 5, 6);
+        Assert.Equal(129, voltages.Count);
+        Assert.Equal(5, times[0]);
+        Assert.Equal(6, times.Last());
+        Assert.InRange(voltages.Max(Math.Abs), 100, 130);
+
+        Type program = typeof(SceneData).Assembly.GetType("Program");
+        program.GetMethod("LoadWaves").Invoke(null, new object[] { Recording("Recording4.edf") });
+        var missing = Assert.Throws<System.Reflection.TargetInvocationException>(() => program.GetMethod("LoadWaves").Invoke(null, new object[] { Recording("none.edf") }));
+        Assert.IsType<FileNotFoundException>(missing.InnerException);
+    }
+
+    [Fact]
+    public void L5_UtilitiesScaleConvertAndName()
+    {
+        Assert.Equal(0.5f, EEGUtilities.normalizate(0, 1, 0f), 5);
+        Assert.Equal(150f, EEGUtilities.normalizate(100, 200, 0, 10, 5), 5);
+        Assert.All(EEGUtilities.GenerateRandom(20), v => Assert.InRange(v, -21.45f, 21.45f));
+        Assert.True(ColorUtilities.hexToColor("#FF000080") == new Color(1, 0, 0, 128 / 255f));
+        Assert.True(ColorUtilities.hexToColor("0x00FF00") == Color.green);
+        Assert.Equal("y", enumerations.AxisUtility.ConvertToString(enumerations.Axis.y));
+
+        Run("load EEGPlacement");
+        Vector3 world = EEGUtilities.ConvertPixelTo3dPoint(new Vector3(400, 300, 4));
+        Assert.True(Vector3.Distance(Vector3.zero, world) < 1e-4f);
+        GameObject sphere = EEGUtilities.CreateSphere(world, Color.red);
+        Assert.False(sphere.GetComponent<Collider>().enabled);
+        Assert.True(sphere.GetComponent<Renderer>().material.color == Color.red);
+    }
+}
