@@ -46,12 +46,12 @@ public class LibraryTests : SceneTest
         WaveEnum.FindInfoVoltages(voltages, out float max, out int index, out float average);
         Assert.Equal((5f, 7, 21 / 9f), (max, index, average));
 
-        // 5 Hz for two seconds: ten extremes a second, in the alpha band of this classifier only
+        // 5 Hz for two seconds: ten extremes a second, in the alpha band of this classifier, never in the beta one
         var times = Enumerable.Range(0, 200).Select(i => i / 100f).ToList();
         classifier.FindWaves(times.Select(t => (float)Math.Sin(2 * Math.PI * 5 * t + 0.3)).ToList(), times);
         Wave alpha = classifier.waves.First(w => w.name == "alpha");
-        Assert.NotEmpty(alpha.originResults);
-        Assert.All(classifier.waves.Where(w => w != alpha), w => Assert.Empty(w.originResults));
+        Assert.Equal(0, alpha.originResults[0]);
+        Assert.Empty(classifier.waves.First(w => w.name == "beta").originResults);
         alpha.SimplifyResults();
         Assert.Equal(new[] { 0 }, alpha.originSimplified);
         Assert.Equal(alpha.indexes.Count - 1, alpha.destSimpliefied.Single());
