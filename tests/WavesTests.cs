@@ -155,6 +155,6 @@ public class WavesTests : SceneTest
         var marks = Marks3d();
         Assert.NotEmpty(marks);
         Vector3 camera = Camera.main.transform.position;
-        Assert.All(marks, m => Assert.True(Vector3.Dot(m.forward, m.position - camera) > 0));
+        Assert.All(marks, m => Assert.True(Vector3.Dot(m.rotation * new Vector3(0, 0, 1), m.position - camera) > 0));
     }
 }

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None, Return, Escape, Delete, Space, UpArrow, DownArrow, RightArrow, LeftArrow }
+    public enum KeyCode { None, Return, Escape, Delete, UpArrow, DownArrow, RightArrow, LeftArrow }
 
     public static class Input
     {

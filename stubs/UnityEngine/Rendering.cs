@@ -10,7 +10,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
+    public enum PrimitiveType { Sphere, Cube }
 
     public class Mesh : Object
     {
@@ -116,7 +116,6 @@ namespace UnityEngine
     {
         Material shared;
         Renderer owner;
-        public bool enabled = true;
 
         public Material material
         {
@@ -136,7 +135,7 @@ namespace UnityEngine
 
     public class MeshRenderer : Renderer { }
 
-    public enum LineTextureMode { Stretch, Tile, DistributePerSegment, RepeatPerSegment }
+    public enum LineTextureMode { Stretch, Tile }
 
     public class LineRenderer : Renderer
     {
@@ -250,7 +249,6 @@ namespace UnityEngine
     {
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         public void SetBool(string name, bool value) => bools[name] = value;
-        public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
     }
 
     public class TextMesh : Component

@@ -73,11 +73,7 @@ namespace UnityEngine.UI
             }
         }
 
-        public float normalizedValue
-        {
-            get => maxValue == minValue ? 0 : (current - minValue) / (maxValue - minValue);
-            set => this.value = minValue + value * (maxValue - minValue);
-        }
+        public float normalizedValue => maxValue == minValue ? 0 : (current - minValue) / (maxValue - minValue);
     }
 
     public class Dropdown : Selectable
@@ -110,7 +106,7 @@ namespace UnityEngine.UI
 
 namespace UnityEngine
 {
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+    public enum FontStyle { Normal, Bold }
 }
 
 namespace UnityEngine.EventSystems
