@@ -92,8 +92,9 @@ namespace Player
                     });
                     break;
                 case "scroll":
+                    IScrollHandler handler = Find<IScrollHandler>(Arg(1));
                     var scroll = new PointerEventData(EventSystem.current) { scrollDelta = new Vector2(0, Number(Arg(2))) };
-                    Engine.Guard("scroll " + Arg(1), () => Find<IScrollHandler>(Arg(1)).OnScroll(scroll));
+                    Engine.Guard("scroll " + Arg(1), () => handler.OnScroll(scroll));
                     break;
                 case "mouse": Input.SetMousePosition(Number(Arg(1)), Number(Arg(2))); break;
                 case "press": Input.SetMouseButton(int.Parse(Arg(1)), true); break;
