@@ -27,7 +27,7 @@ public class LibraryTests : SceneTest
         Assert.Equal(("exact", 10), Evaluate(0.2));
         var (mark, value) = Evaluate(5);
         Assert.Equal("somewhat_more", mark);
-        Assert.Equal(5.381, value, 3);
+        Assert.Equal(5.357, value, 3);
         Assert.Equal(5.357, Evaluate(5, "centroid method").value, 3);
         Assert.Throws<Exception>(() => Evaluate(5, "mean of maxima"));
 

@@ -27,9 +27,10 @@ public class RulesTests : SceneTest
         Assert.Equal(0, new OriginMF("origin", 0, 0, 1, 1.3).GetCentroid(1));
         Assert.Equal(10, new EndMF("end", 9, 9.5, 10, 10).GetCentroid(1));
         Assert.Equal(9.611, new EndMF("end", 9, 9.5, 10, 10).GetCentroid(0.5), 3);
+        Assert.Equal(2.5, new Trapezoid("symmetric", 1, 2, 3, 4).GetCentroid(0.5), 9);
 
         Assert.Equal("exact", LibraryTests.Evaluate(0.3).mark);
-        Assert.Equal(("a_little_bit_more", 8.778), (LibraryTests.Evaluate(0.4).mark, Math.Round(LibraryTests.Evaluate(0.4).value, 3)));
+        Assert.Equal(("a_little_bit_more", 8.704), (LibraryTests.Evaluate(0.4).mark, Math.Round(LibraryTests.Evaluate(0.4).value, 3)));
         Assert.Equal("very_much_more", LibraryTests.Evaluate(25).mark);
     }
 

@@ -121,7 +121,7 @@ namespace FuzzyLogic.logic.mf
             //It uses a triangle divition in order to calculate the centroid
             double centroideT1 = (left + 2 * leftTop) / 3;
             double centroideT2 = (leftTop + rightTop) / 2;
-            double centroideT3 = (2 * right + rightTop) / 3;
+            double centroideT3 = (2 * rightTop + right) / 3;
 
             double areatT1 = h * (leftTop - left) / 2;
             double areatT2 = h * (rightTop - leftTop);
