@@ -112,6 +112,7 @@ public class WavesTests : SceneTest
         {
             Assert.Contains("QuestionCounter: \"" + q + "/18\"", next);
             Assert.Equal(QuestionnaireUI.Instance.currentQuestion.timeOrigin, Waves.minTime, 4.99f);
+            Assert.Equal(QuestionnaireUI.Instance.currentQuestion.options.Count, QuestionnaireUI.Instance.optionsUI.Count(o => o.activeInHierarchy));
             output = Run("click Option" + QuestionnaireUI.Instance.currentQuestion.correctOption);
             next = Run("click NextQuestion", "wait 1");
         }

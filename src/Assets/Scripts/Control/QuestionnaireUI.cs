@@ -113,8 +113,8 @@ public class QuestionnaireUI : MonoBehaviour {
 
     void showQ() {
         if (currentQuestion.timeOrigin >= WavesArtifact.Instance.minTime && currentQuestion.timeOrigin < WavesArtifact.Instance.maxTime) {
-            DisplayQuestion(currentQuestion.Title, currentQuestion.options);
             ShowHideQuestionnaire(true);
+            DisplayQuestion(currentQuestion.Title, currentQuestion.options);
 
             questionAnimator.SetBool("askedQuestion", true);
             questionAnimator.SetBool("answeredQuestion", false);
