@@ -303,11 +303,8 @@ namespace Player
             Serialize(loader, "questionModeObjects", new List<GameObject> { quiz, progress, loadQuestionnaire.gameObject });
             Serialize(loader, "AIWaveImage", ai.GetComponent<Image>());
             Serialize(loader, "fileNameText", Make.Text("FileName", canvas));
-            if (!SceneData.questionMode)
-            {
-                quiz.SetActive(false);
-                progress.SetActive(false);
-            }
+            quiz.SetActive(false);
+            progress.SetActive(false);
 
             Make.With<IconPreview>("IconPreview", canvas).icons = new[] { Make.Sprite("visual mode"), Make.Sprite("question mode") };
         }

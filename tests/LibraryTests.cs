@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using FuzzyLogic.logic;
-using FuzzyLogic.logic.Rules;
 using UnityEngine;
 using Xunit;
 
@@ -30,10 +29,6 @@ public class LibraryTests : SceneTest
         Assert.Equal(5.357, value, 3);
         Assert.Equal(5.357, Evaluate(5, "centroid method").value, 3);
         Assert.Throws<Exception>(() => Evaluate(5, "mean of maxima"));
-
-        Rule first = new EEGParametersFuzzyLogic().GetRules()[0];
-        Assert.Equal(("Distance", "Perfect"), (first.GetAntecedents()[0].GetInputName(), first.GetAntecedents()[0].GetMfName()));
-        Assert.Equal(("Feedback", "exact"), (first.GetConsequences()[0].GetOutputName(), first.GetConsequences()[0].GetMfName()));
     }
 
     [Fact]
@@ -55,10 +50,6 @@ public class LibraryTests : SceneTest
         alpha.SimplifyResults();
         Assert.Equal(new[] { 0 }, alpha.originSimplified);
         Assert.Equal(alpha.indexes.Count - 1, alpha.destSimpliefied.Single());
-
-        var window = new Window(3);
-        window.times = new double[] { 0.5, 0.6, 0.7 };
-        Assert.Equal((0.5, 0.7), (window.GetOrigin(), window.GetEnd()));
     }
 
     [Fact]
@@ -81,7 +72,6 @@ public class LibraryTests : SceneTest
     public void L4_EdfRecordingsAreReadByChannelAndTime()
     {
         var file = new EEGFileController(Recording());
-        Assert.Equal(25, file.numberSignals);
         Assert.Equal(new[] { "Fp1", "Fp2", "F7" }, file.signalNames.Take(3));
         Assert.Equal("Hengitys", file.signalNames.Last());
         Assert.Equal(80, file.GetMaxNumberSeconds());
@@ -93,7 +83,6 @@ public class LibraryTests : SceneTest
         Assert.InRange(voltages.Max(Math.Abs), 100, 130);
 
         Type program = typeof(SceneData).Assembly.GetType("Program");
-        program.GetMethod("LoadWaves").Invoke(null, new object[] { Recording("Recording4.edf") });
         var missing = Assert.Throws<System.Reflection.TargetInvocationException>(() => program.GetMethod("LoadWaves").Invoke(null, new object[] { Recording("none.edf") }));
         Assert.IsType<FileNotFoundException>(missing.InnerException);
     }

@@ -10,7 +10,6 @@ public class DrawFunctionalities
     private Texture2D texture;
     private List<int> cachedX = new List<int>();
     private List<int> cachedY = new List<int>();
-    private int dashLength = 8;
 
     public DrawFunctionalities(Texture2D texture)
     {
@@ -19,15 +18,15 @@ public class DrawFunctionalities
 
     public void DrawLine(int x0, int y0, int x1, int y1, int thickness, Color color, bool cached)
     {
-        DrawPoints(x0, y0, x1, y1, thickness, color, cached, false);
+        DrawPoints(x0, y0, x1, y1, thickness, color, cached);
     }
 
     /**
-     * A dashed line, for the minor divisions of the grid.
+     * A line that is not cached, for the minor divisions of the grid.
      */
     public void DrawSmallLine(int x0, int y0, int x1, int y1, int thickness, Color color)
     {
-        DrawPoints(x0, y0, x1, y1, thickness, color, false, true);
+        DrawPoints(x0, y0, x1, y1, thickness, color, false);
     }
 
     public void CleanLocalCached()
@@ -41,21 +40,18 @@ public class DrawFunctionalities
     }
 
     // Bresenham's line, each point drawn as a square of the given thickness
-    private void DrawPoints(int x0, int y0, int x1, int y1, int thickness, Color color, bool cached, bool dashed)
+    private void DrawPoints(int x0, int y0, int x1, int y1, int thickness, Color color, bool cached)
     {
         int dx = System.Math.Abs(x1 - x0), dy = -System.Math.Abs(y1 - y0);
         int sx = x0 < x1 ? 1 : -1, sy = y0 < y1 ? 1 : -1;
         int err = dx + dy;
-        for (int step = 0; ; step++)
+        while (true)
         {
-            if (!dashed || (step / dashLength) % 2 == 0)
+            for (int i = -(thickness - 1) / 2; i <= thickness / 2; i++)
             {
-                for (int i = -(thickness - 1) / 2; i <= thickness / 2; i++)
+                for (int j = -(thickness - 1) / 2; j <= thickness / 2; j++)
                 {
-                    for (int j = -(thickness - 1) / 2; j <= thickness / 2; j++)
-                    {
-                        Plot(x0 + i, y0 + j, color, cached);
-                    }
+                    Plot(x0 + i, y0 + j, color, cached);
                 }
             }
             if (x0 == x1 && y0 == y1) break;

@@ -26,7 +26,6 @@ namespace SimpleFileBrowser
 
         public static bool Success { get; private set; }
         public static string Result { get; private set; }
-        public static bool IsOpen { get; private set; }
 
         public static void SetFilters(bool showAllFilesFilter, params Filter[] newFilters)
         {
@@ -40,12 +39,10 @@ namespace SimpleFileBrowser
 
         public static IEnumerator WaitForLoadDialog(bool folderMode = false, string initialPath = null, string title = "Load", string loadButtonText = "Select")
         {
-            IsOpen = true;
             answered = false;
             Success = false;
             Result = null;
             while (!answered) yield return null;
-            IsOpen = false;
             string ext = answer == null ? null : Path.GetExtension(answer).ToLowerInvariant();
             Success = answer != null && File.Exists(answer) && filters.Any(f => f.extensions.Contains(ext));
             Result = Success ? Path.GetFullPath(answer) : null;

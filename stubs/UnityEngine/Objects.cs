@@ -144,7 +144,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get; }
-        public bool activeSelf => activeSelfValue;
         public bool activeInHierarchy => !destroyed && activeSelfValue && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
 
         public void SetActive(bool value)

@@ -128,7 +128,7 @@ namespace UnityEngine
             set { shared = value; owner = null; }
         }
 
-        public Material sharedMaterial { get => shared; set => material = value; }
+        public Material sharedMaterial => shared;
         public Material[] materials { get => new[] { material }; set => material = value[0]; }
         public void UpdateGIMaterials() { }
     }
