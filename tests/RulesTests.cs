@@ -142,6 +142,26 @@ public class RulesTests : SceneTest
         Assert.Equal(new[] { 2, 2, 2, 2, 3 }, windows.Select(w => w.numberSamples));
     }
 
+    [Fact]
+    public void WindowFrequencyIsHalfTheCrossingsOfItsMeanOverItsDuration()
+    {
+        foreach (double hz in new[] { 2.5, 5.5, 10, 20 })
+        {
+            var window = new Window(128);
+            for (int i = 0; i < 128; i++)
+            {
+                window.times[i] = 3 + i / 128.0;
+                window.voltages[i] = 40 + 20 * Math.Sin(2 * Math.PI * hz * window.times[i] + 0.3);
+            }
+            window.CalculateFrequencyFast();
+            Assert.Equal(hz, window.frequence, 0.5);
+        }
+
+        var single = new Window(1) { frequence = 10 };
+        single.CalculateFrequencyFast();
+        Assert.Equal(0, single.frequence);
+    }
+
     static string Field(string s, int n) => s.PadRight(n).Substring(0, n);
 
     /// <summary>An EDF file of one signal ("Ch"), physical -50..50 over digital -100..100, 4 samples a record.</summary>

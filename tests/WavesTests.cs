@@ -81,7 +81,8 @@ public class WavesTests : SceneTest
     {
         Run("load EEGWaves", "click ChangeAImode");
         Assert.True(Find<Image>("ChangeAImode").color == Color.green);
-        Assert.True(PixelsOnChannel(0, Color.red) > 100);
+        Assert.True(PixelsOnChannel(0, Color.blue) > 100);
+        Assert.True(PixelsOnChannel(17, Color.red) > 100);
         Assert.True(PixelsOnChannel(21, Color.cyan) > 100);
         Assert.Equal(HeadController.State.NORMAL, HeadController.Instance.state);
 

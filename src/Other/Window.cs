@@ -22,9 +22,22 @@ public class Window
         return times[numberSamples - 1];
     }
 
+    // Half the number of crossings of the window's mean, over the window's duration
     public void CalculateFrequencyFast()
     {
-        frequence = 10;
+        frequence = 0;
+        if (numberSamples < 2 || times[numberSamples - 1] <= times[0]) return;
+        double mean = 0;
+        for (int i = 0; i < numberSamples; i++)
+        {
+            mean += voltages[i] / numberSamples;
+        }
+        int crossings = 0;
+        for (int i = 1; i < numberSamples; i++)
+        {
+            if ((voltages[i] >= mean) != (voltages[i - 1] >= mean)) crossings++;
+        }
+        frequence = crossings / 2.0 / (times[numberSamples - 1] - times[0]);
     }
 
     public void CalculateFrequency()
