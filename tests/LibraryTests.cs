@@ -76,11 +76,11 @@ public class LibraryTests : SceneTest
         Assert.Equal("Hengitys", file.signalNames.Last());
         Assert.Equal(80, file.GetMaxNumberSeconds());
 
-        file.GetVolagesAndTImes(21, out List<float> voltages, out List<float> times, 5, 6);
+        file.GetVolagesAndTImes(22, out List<float> voltages, out List<float> times, 30, 31);
         Assert.Equal(129, voltages.Count);
-        Assert.Equal(5, times[0]);
-        Assert.Equal(6, times.Last());
-        Assert.InRange(voltages.Max(Math.Abs), 100, 130);
+        Assert.Equal(30, times[0]);
+        Assert.Equal(31, times.Last());
+        Assert.InRange(voltages.Max(Math.Abs), 140, 160);
 
         Type program = typeof(SceneData).Assembly.GetType("Program");
         var missing = Assert.Throws<System.Reflection.TargetInvocationException>(() => program.GetMethod("LoadWaves").Invoke(null, new object[] { Recording("none.edf") }));

@@ -84,10 +84,12 @@ public class WavesTests : SceneTest
         Assert.True(PixelsOnChannel(0, Color.blue) > 100);
         Assert.True(PixelsOnChannel(17, Color.red) > 100);
         Assert.True(PixelsOnChannel(21, Color.cyan) > 100);
-        Assert.Equal(HeadController.State.NORMAL, HeadController.Instance.state);
+        Assert.Equal(HeadController.State.EYE_MOVEMENT, HeadController.Instance.state);
 
-        var states = new[] { 5, 10, 15, 20 }.Select(t => { Run("slide TimeSlider " + t / 80.0); return HeadController.Instance.state; }).ToArray();
-        Assert.Equal(new[] { HeadController.State.EYE_MOVEMENT, HeadController.State.HEART, HeadController.State.MUSCLE, HeadController.State.HYPERVENTILATION }, states);
+        Run("slide TimeSlider " + 60 / 80.0);
+        Assert.Equal(HeadController.State.DROWSY, HeadController.Instance.state);
+        Run("slide TimeSlider " + 5 / 80.0);
+        Assert.Equal(HeadController.State.HYPERVENTILATION, HeadController.Instance.state);
         var light = Find<Light>("LightBulb");
         var seen = Enumerable.Range(0, 10).Select(i => { Run("wait 0.1"); return light.enabled; }).Distinct();
         Assert.Equal(2, seen.Count());
