@@ -26,7 +26,7 @@ public class Window
     public void CalculateFrequencyFast()
     {
         frequence = 0;
-        if (numberSamples < 2 || times[numberSamples - 1] <= times[0]) return;
+        if (numberSamples < 2 || GetEnd() <= GetOrigin()) return;
         double mean = 0;
         for (int i = 0; i < numberSamples; i++)
         {
@@ -37,7 +37,7 @@ public class Window
         {
             if ((voltages[i] >= mean) != (voltages[i - 1] >= mean)) crossings++;
         }
-        frequence = crossings / 2.0 / (times[numberSamples - 1] - times[0]);
+        frequence = crossings / 2.0 / (GetEnd() - GetOrigin());
     }
 
     public void CalculateFrequency()
