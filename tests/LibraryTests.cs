@@ -38,6 +38,7 @@ public class LibraryTests : SceneTest
         var classifier = new WaveClasiffier();
         Assert.Equal(new[] { 1, 4, 7 }, classifier.FindMinMax(voltages, null));
         Assert.Equal(new[] { 1, 4, 7 }, classifier.FindPeaks(voltages, null));
+        Assert.Equal(new[] { 0, 2, 3, 5 }, classifier.FindMinMax(new List<float> { 3, 2, -1, 4, -5, -6 }, null));
         WaveEnum.FindInfoVoltages(voltages, out float max, out int index, out float average);
         Assert.Equal((5f, 7, 21 / 9f), (max, index, average));
 
@@ -50,6 +51,12 @@ public class LibraryTests : SceneTest
         alpha.SimplifyResults();
         Assert.Equal(new[] { 0 }, alpha.originSimplified);
         Assert.Equal(alpha.indexes.Count - 1, alpha.destSimpliefied.Single());
+
+        var single = new Wave("three a second", 3, 3, 0, 100, Color.red);
+        foreach (float time in new[] { 0, 0.4f, 0.8f, 2 }) single.AddValue(0, 1, time);
+        single.GetWaveResults();
+        single.SimplifyResults();
+        Assert.Equal((single.originResults.Single(), single.endResults.Single()), (single.originSimplified.Single(), single.destSimpliefied.Single()));
     }
 
     [Fact]
@@ -66,6 +73,17 @@ public class LibraryTests : SceneTest
         Assert.Equal(new float[] { 102, 103, 104, 105 }, chunks[1]);
         Assert.Equal(10, reader.times.Count);
         Assert.Equal(Enumerable.Range(0, 10).Select(i => (float)i), WaveFileReader.ReadRecord(pattern + "_0.txt"));
+
+        File.WriteAllLines(pattern + "_0.txt", new[] { "1.5", "-0.25" });
+        var culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try
+        {
+            Assert.Equal(new[] { 1.5f, -0.25f }, WaveFileReader.ReadRecord(pattern + "_0.txt"));
+            new WaveFileReader(pattern, 1, 2, 1).GetChunks(0, 0.5f, out chunks);
+            Assert.Equal(new[] { 1.5f, -0.25f }, chunks[0]);
+        }
+        finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
     }
 
     [Fact]
@@ -81,6 +99,16 @@ public class LibraryTests : SceneTest
         Assert.Equal(30, times[0]);
         Assert.Equal(31, times.Last());
         Assert.InRange(voltages.Max(Math.Abs), 140, 160);
+
+        // the same recording in half-second records: 128 samples a second, for 5 s
+        byte[] halves = File.ReadAllBytes(Recording("Recording4.edf"));
+        System.Text.Encoding.ASCII.GetBytes("0.5     ").CopyTo(halves, 244);
+        string halfPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".edf");
+        File.WriteAllBytes(halfPath, halves);
+        var half = new EEGFileController(halfPath);
+        Assert.Equal(5, half.GetMaxNumberSeconds());
+        half.GetVolagesAndTImes(0, out voltages, out times, 1, 2);
+        Assert.Equal((129, 1f, 2f), (times.Count, times[0], times.Last()));
 
         Type program = typeof(SceneData).Assembly.GetType("Program");
         var missing = Assert.Throws<System.Reflection.TargetInvocationException>(() => program.GetMethod("LoadWaves").Invoke(null, new object[] { Recording("none.edf") }));

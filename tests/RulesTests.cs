@@ -28,6 +28,9 @@ public class RulesTests : SceneTest
         Assert.Equal(10, new EndMF("end", 9, 9.5, 10, 10).GetCentroid(1));
         Assert.Equal(9.611, new EndMF("end", 9, 9.5, 10, 10).GetCentroid(0.5), 3);
         Assert.Equal(2.5, new Trapezoid("symmetric", 1, 2, 3, 4).GetCentroid(0.5), 9);
+        Assert.Equal(-2.8, new Trapezoid("negative", -4, -3, -2, -1).GetProportionalMarkAreaPoint(0.5), 9);
+        Assert.Equal(2, new Trapezoid("peak", 0, 1, 1, 2).GetProportionalMarkAreaPoint(1), 9);
+        Assert.Equal(0.5, new Triangle("triangle", 0, 1, 2).GetArea(0.5));
 
         Assert.Equal("exact", LibraryTests.Evaluate(0.3).mark);
         Assert.Equal(("a_little_bit_more", 8.704), (LibraryTests.Evaluate(0.4).mark, Math.Round(LibraryTests.Evaluate(0.4).value, 3)));

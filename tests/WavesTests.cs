@@ -28,13 +28,14 @@ public class WavesTests : SceneTest
         Assert.Equal(Waves.GetSignalNames(), Enumerable.Range(0, 25).Select(i => Find<RectTransform>("ChannelLabels").GetChild(i).GetComponent<Text>().text));
         Assert.Equal(new[] { "Fp1", "Fp2" }, Waves.GetSignalNames().Take(2));
         Assert.All(Enumerable.Range(0, 25), channel => Assert.True(PixelsOnChannel(channel, Color.yellow) > 100));
-        Assert.True(Chart.GetPixel((int)Waves.GetVerticalLineWidthPixel(1), 10) == new Color(1, 1, 1, 0.4f));
+        Assert.True(Chart.GetPixel((int)Waves.GetVerticalLineWidthPixel(1), 10) == new Color(209 / 255f, 1, 209 / 255f, 0.4f));
 
         output = Run("wait 6");
 
         Assert.Contains("MinInterval: \"5\"", output);
         Assert.Contains("MaxInterval: \"10\"", output);
         Assert.Equal(5, Waves.minTime);
+        Assert.InRange(Find<Slider>("TimeSlider").value, 5.3f / 80, 6.1f / 80);
         float left = 100 + 700 * 0.025f, width = 700 * 0.95f;
         Assert.InRange(Find<Transform>("TimeLine").position.x, left + width * 0.1f, left + width * 0.3f);
     }
@@ -42,8 +43,11 @@ public class WavesTests : SceneTest
     [Fact]
     public void W2_PagesTurnPausesAndSeeks()
     {
-        Run("load EEGWaves", "click NextWaves");
+        Run("load EEGWaves");
+        Texture2D shown = Waves.cloneTexture, generated = Waves.generatedTexture;
+        Run("click NextWaves");
         Assert.Equal(5, Waves.minTime);
+        Assert.True(shown == null && generated == null);
         Run("click PreviousWaves");
         Assert.Equal(0, Waves.minTime);
 

@@ -30,7 +30,7 @@ public class LightBulb : MonoBehaviour
 	
 	// Update is called once per frame
 	void Update () {
-        if (!WavesArtifact.Instance.StopGame && HeadController.Instance.state == HeadController.State.HYPERVENTILATION)
+        if (!WavesArtifact.Instance.StopGame && (blinkMode || HeadController.Instance.state == HeadController.State.HYPERVENTILATION))
         {
             time += Time.deltaTime;
             if (time >= blinkTime)

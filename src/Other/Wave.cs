@@ -58,7 +58,7 @@ public class Wave
 
             accum_time = time;
             accum_numberPoints = 0;
-            for (int j = i; (j < times.Count) && (accum_time - time < 1); j++) // accumulating time-frequency. (reaching 1 second)
+            for (int j = i; (j < times.Count) && (times[j] - time < 1); j++) // accumulating time-frequency. (reaching 1 second)
             {
                 accum_time = times[j];
                 accum_numberPoints++;
@@ -77,7 +77,7 @@ public class Wave
         originSimplified = new List<int>();
         destSimpliefied = new List<int>();
 
-        if (originResults.Count > 1)
+        if (originResults.Count > 0)
         {
             int pivotOrigin;
             int pivotEnd;

@@ -144,7 +144,7 @@ public class WavesArtifact : MonoBehaviour
             DrawMiddleLineWave(it, middleLine);
         }
 
-        middleLine = new Color(209, 255, 209, 0.4f);
+        middleLine = new Color(209 / 255f, 1, 209 / 255f, 0.4f);
         for (int it = 1; it <= 5; it++)
         { //it = 5 (last line, for counting sake)
 
@@ -276,6 +276,7 @@ public class WavesArtifact : MonoBehaviour
     private void renewCharts()
     {
 
+        Destroy(cloneTexture);
         cloneTexture = Instantiate(originalTexture);
         for (int it = 0; it < textureSize; it++)
         {
@@ -289,7 +290,7 @@ public class WavesArtifact : MonoBehaviour
 
     public void DrawPointOnChart(List<float> pixelPoints, List<float> times, int index, Color color, bool cached = true)
     {
-        for (int it = 1; it < pixelPoints.Count - 1; it++)
+        for (int it = 0; it < pixelPoints.Count - 1; it++)
         {
             drawF.DrawLine((int)times[it], (int)pixelPoints[it], (int)times[it+1], (int)pixelPoints[it+1], grossor, color, cached);
         }
@@ -477,6 +478,7 @@ public class WavesArtifact : MonoBehaviour
         {
             HeadController.Instance.ChangeStateAccordingToSpecialWake(specialResults);
         }
+        Destroy(generatedTexture);
         generatedTexture = Instantiate(cloneTexture);
     }
 
@@ -526,6 +528,7 @@ public class WavesArtifact : MonoBehaviour
 		Window currentWindow;
 		for (int it = 0; it < chartValues.Count; it++)
 		{
+			while (windows[windowsCounter].numberSamples == 0) windowsCounter++;
 			currentWindow = windows[windowsCounter];
 			
 			double voltage = Convert.ToDouble(chartValues[it]);

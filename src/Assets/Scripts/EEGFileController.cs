@@ -23,7 +23,7 @@ public class EEGFileController
 
     public int GetMaxNumberSeconds()
     {
-        return edfFile.Header.NumberOfDataRecords * edfFile.Header.DurationOfDataRecordInSeconds;
+        return (int)(edfFile.Header.NumberOfDataRecords * edfFile.Header.DurationOfDataRecord);
     }
 
     /**
@@ -34,7 +34,7 @@ public class EEGFileController
         voltages = new List<float>();
         times = new List<float>();
         EDFSignal signal = edfFile.Header.Signals[channel];
-        int duration = edfFile.Header.DurationOfDataRecordInSeconds;
+        float duration = edfFile.Header.DurationOfDataRecord;
         int first = System.Math.Max(0, (int)(minTime / duration));
         for (int r = first; r < edfFile.DataRecords.Count && r * duration <= maxTime; r++)
         {

@@ -35,6 +35,8 @@ public class WaveClasiffier
         if(voltages.Count > 1) {
             lastVoltage = voltages[0];
             wasPositiveSlope = (lastVoltage > 0.0f);
+            smallestVoltage = wasPositiveSlope ? lastVoltage : FLOATMIN;
+            highestVoltage = wasPositiveSlope ? FLOATMAX : lastVoltage;
             for(int i=1; i < voltages.Count; i++) {
                 actualVoltage = voltages[i];
                 isPositiveSlope = (actualVoltage > 0.0f);
@@ -52,8 +54,9 @@ public class WaveClasiffier
                     }
                 } else {
                     result.Add( wasPositiveSlope ? smallestIndex : highestIndex );
-                    smallestVoltage = FLOATMIN;
-                    highestVoltage = FLOATMAX;
+                    smallestVoltage = isPositiveSlope ? actualVoltage : FLOATMIN;
+                    highestVoltage = isPositiveSlope ? FLOATMAX : actualVoltage;
+                    smallestIndex = highestIndex = i;
                 }
                 lastVoltage = actualVoltage;
                 wasPositiveSlope = isPositiveSlope;

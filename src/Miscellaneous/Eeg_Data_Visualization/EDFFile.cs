@@ -33,6 +33,7 @@ public class EDFHeader
     public int NumberOfBytesInHeader;
     public int NumberOfDataRecords;
     public int DurationOfDataRecordInSeconds;
+    public float DurationOfDataRecord;
     public int NumberOfSignalsInDataRecord;
     public List<EDFSignal> Signals = new List<EDFSignal>();
 }
@@ -60,7 +61,8 @@ public class EDFFile
         Header.NumberOfBytesInHeader = ReadInt(8);
         position += 44;
         Header.NumberOfDataRecords = ReadInt(8);
-        Header.DurationOfDataRecordInSeconds = (int)ReadFloat(8);
+        Header.DurationOfDataRecord = ReadFloat(8);
+        Header.DurationOfDataRecordInSeconds = (int)Header.DurationOfDataRecord;
         int ns = Header.NumberOfSignalsInDataRecord = ReadInt(4);
         if (bytes.Length < 256 + ns * 256 || Header.NumberOfBytesInHeader != 256 + ns * 256)
         {
@@ -78,7 +80,7 @@ public class EDFFile
         foreach (EDFSignal s in Header.Signals)
         {
             s.NumberOfSamplesPerDataRecord = ReadInt(8);
-            s.SamplePeriodWithinDataRecord = (float)Header.DurationOfDataRecordInSeconds / s.NumberOfSamplesPerDataRecord;
+            s.SamplePeriodWithinDataRecord = Header.DurationOfDataRecord / s.NumberOfSamplesPerDataRecord;
             recordSize += 2 * s.NumberOfSamplesPerDataRecord;
         }
 

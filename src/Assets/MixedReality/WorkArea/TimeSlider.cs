@@ -16,7 +16,7 @@ public class TimeSlider : MonoBehaviour
     float countDelay = 0;
     float delayTime = 0.5f;
 
-    bool userManipulatingIt = true;
+    bool userManipulatingIt = false;
 
     void Start()
     {

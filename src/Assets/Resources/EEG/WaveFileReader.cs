@@ -1,4 +1,5 @@
 using System.IO;
+using System.Globalization;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -59,7 +60,7 @@ public class WaveFileReader
                 if (records[chartIndex]== null)
                     throw new System.Exception("Records[i] is null.");
                 
-                float value = float.Parse(records[chartIndex][index]); 
+                float value = float.Parse(records[chartIndex][index], CultureInfo.InvariantCulture); 
                 chart.Add( value );
             }
             chunks.Add( chart );
@@ -91,10 +92,10 @@ public class WaveFileReader
     {
         List<float> charts = new List<float>();
         string line;
-        StreamReader reader = new StreamReader(recordFileName);
+        using StreamReader reader = new StreamReader(recordFileName);
         while (( line=reader.ReadLine() ) != null) {
             System.Console.WriteLine(line);  
-            charts.Add( float.Parse(line) );
+            charts.Add( float.Parse(line, CultureInfo.InvariantCulture) );
         }
         reader.Close();
         return charts;

@@ -43,7 +43,7 @@ namespace FuzzyLogic.logic
 
         public void AddMembershipFunctions(List<MembershipFunction> mfs)
         {
-            membershipFunctions = mfs;
+            membershipFunctions.AddRange(mfs);
         }
 
         public List<MembershipFunction> GetMembershipFunctions()

@@ -33,7 +33,7 @@ namespace FuzzyLogic.logic
 
         public void AddMembershipFunctions(List<MembershipFunction> mfs)
         {
-            membershipFunctions = mfs;
+            membershipFunctions.AddRange(mfs);
             foreach (var mf in mfs)
             {
                 fuzzySet.Add(mf.GetName(), 0);

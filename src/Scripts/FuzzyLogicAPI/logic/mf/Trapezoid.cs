@@ -162,9 +162,9 @@ namespace FuzzyLogic.logic.mf
             double yMark;
             double separation = (right - left) / divisionNumber;
             int i = 0;
-            while (sumArea < accumulateArea_h)
+            while (sumArea < accumulateArea_h && proyectedPoint < right)
             {
-                proyectedPoint = separation * i++;
+                proyectedPoint = left + separation * i++;
                 yMark = GetFuzzifiedValue(proyectedPoint);
                 area_h = Math.Min(yMark, h);
                 sumArea += area_h * separation;

@@ -33,7 +33,7 @@ namespace FuzzyLogic.logic.mf
         public double GetArea(double h)
         {
             double area = (right - left);
-            return area * h / h; //It is expected that it is always a shape one
+            return area * h / 2; //It is expected that it is always a shape one
         }
 
         public double GetCentroid(double h)

@@ -49,7 +49,7 @@ public class TextScaler : MonoBehaviour
             }
         }
 
-        m_Size = m_Size > 50 ? maxFontSize : m_Size;
+        m_Size = m_Size > maxFontSize ? maxFontSize : m_Size;
 
         foreach (Text t in m_TextList)
         {
