@@ -46,7 +46,7 @@ namespace Player
             {
                 Run(w);
             }
-            catch (Exception e) when (e is FormatException || e is ArgumentException || e is InvalidOperationException || e is IndexOutOfRangeException || e is IOException)
+            catch (Exception e) when (e is FormatException || e is OverflowException || e is ArgumentException || e is InvalidOperationException || e is IndexOutOfRangeException || e is IOException)
             {
                 output.AppendLine("error: " + e.Message);
             }
@@ -160,7 +160,7 @@ namespace Player
             foreach (var pair in now)
                 if (all || !shown.TryGetValue(pair.Key, out string before) || before != pair.Value) output.AppendLine("  " + pair.Value);
             foreach (var pair in shown)
-                if (!now.ContainsKey(pair.Key)) output.AppendLine("  hidden " + pair.Value.Split(new[] { ':', ' ' })[0]);
+                if (!now.ContainsKey(pair.Key)) output.AppendLine("  hidden " + pair.Key.name);
             shown.Clear();
             foreach (var pair in now) shown[pair.Key] = pair.Value;
         }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -159,6 +160,12 @@ public class PlacementTests : SceneTest
         DrawLine("mouse 350 300", "mouse 420 320");
         Assert.Contains(NotificationController.DELETE_LINE_MSG, Run("click DiscartLine"));
         Assert.Equal(7, Marks().Length);
+
+        // a screen path that starts off the head
+        var offHead = new Line();
+        offHead.CreateSection();
+        Assert.True(offHead.Transform2dScreenDotsIntoHitPointsLine(new List<Vector2> { new Vector2(10, 10), new Vector2(400, 300), new Vector2(401, 300) }));
+        Assert.Equal(2, offHead.localPoints[0].Count);
     }
 
     [Fact]

@@ -163,6 +163,11 @@ public class WavesTests : SceneTest
         var marks = Marks3d();
         Assert.NotEmpty(marks);
         Vector3 camera = Camera.main.transform.position;
-        Assert.All(marks, m => Assert.True(Vector3.Dot(m.rotation * new Vector3(0, 0, 1), m.position - camera) > 0));
+        Assert.All(marks, m =>
+        {
+            Vector3 away = m.position - camera;
+            away.y = 0;
+            Assert.True(Vector3.Dot(m.rotation * new Vector3(0, 0, 1), away.normalized) > 0.9999f);
+        });
     }
 }

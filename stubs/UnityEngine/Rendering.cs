@@ -1,6 +1,6 @@
 // Stand-in for Unity's meshes, textures and renderers (UnityEngine.CoreModule): Mesh with Unity's sphere
 // and cube primitives, CombineMeshes, Texture2D that keeps its pixels (EncodeToPNG writes them), and the
-// plain parts that only a renderer would act on (Renderer, Material, Light, LineRenderer, Animator,
+// plain parts that only a renderer would act on (Renderer, Material, Shader, Light, LineRenderer, Animator,
 // TextMesh, Sprite), which just hold their values. Nothing is drawn.
 using System;
 using System.Collections.Generic;
@@ -153,6 +153,8 @@ namespace UnityEngine
 
         public Material(string shader) { name = shader; }
 
+        public Material(Shader shader) { name = shader.name; }
+
         public Material(Material source)
         {
             name = source.name;
@@ -165,6 +167,11 @@ namespace UnityEngine
         public Texture GetTexture(string name) => textures.TryGetValue(name, out Texture t) ? t : null;
         public void SetTexture(string name, Texture value) => textures[name] = value;
         public void SetTextureScale(string name, Vector2 value) => scales[name] = value;
+    }
+
+    public class Shader : Object
+    {
+        public static Shader Find(string name) => new Shader { name = name };
     }
 
     public class Texture : Object

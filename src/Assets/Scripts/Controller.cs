@@ -207,7 +207,7 @@ public class Controller : MonoBehaviour {
 			// If head
 			if (!findHit (currentMousePoint, out hit)) {
 				Debug.Log ("You click outside!");
-				CleanDrawTextureHolders ();
+				ModifyTexture ();
 				return;
 			} 
 
@@ -546,7 +546,7 @@ public class Controller : MonoBehaviour {
 		Vector3 avarage = Vector3.zero;
 		for(int x = 0; x < indexes.Length; ++x)
 		{	//Get all the index
-			avarage += TheHead.transform.TransformPoint(normals[indexes[x]]);
+			avarage += TheHead.transform.TransformDirection(normals[indexes[x]]);
 		}
 		return (avarage/3).normalized;
 	}

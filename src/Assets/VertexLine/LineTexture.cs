@@ -11,9 +11,7 @@ public class LineTexture : MonoBehaviour
     void Start()
     {
         lr = GetComponent<LineRenderer>();
-        lr.material = new Material("Shader \"myShader\" {  SubShader {    Pass {      " +
-                                   "  ZWrite Off       Cull Off       BindChannels {        " +
-                                   " Bind \"vertex\", vertex Bind \"color\", color       }    }  }}");
+        lr.material = new Material(Shader.Find("Sprites/Default"));
         Vector3[] points = new Vector3[3];
         points[0] = new Vector3(-2f, -1.0f, 0.0f);
         points[1] = new Vector3(0f, -0.5f, 0.0f);

@@ -14,7 +14,7 @@ public class LookAtCamera : MonoBehaviour
     {
         Vector3 v = transform.position - cameraToLookAt.transform.position;
         v.x = v.z = 0.0f;
-        transform.LookAt(v - cameraToLookAt.transform.position);
+        transform.LookAt(2 * transform.position - v - cameraToLookAt.transform.position);
 
 
     }

@@ -45,12 +45,18 @@ public class Line
         this.destinyName = destinyName;
         
         TheHead = Controller.Instance.TheHead;
-        Debug.Log("Cabeza: " + TheHead.name);
         if (TheHead == null) throw new Exception("[ERROR] ExactEEG module: The head could not be loaded");
+        Debug.Log("Cabeza: " + TheHead.name);
 
         textPrefab = Resources.Load("3dText", typeof(GameObject)) as GameObject;
 
         this.id = totalNumberLines++;
+        if (hits.Count > 0)
+        {
+            CreateSection();
+            AddHitsToSection(hits);
+            DrawGeneratingNextSection();
+        }
     }
 
 
@@ -162,6 +168,7 @@ public class Line
     }
     private void DeleteDots()
     {
+        UnityEngine.Object.Destroy(this.dotsSections[currentSection].GetComponent<MeshFilter>().sharedMesh);
         UnityEngine.Object.Destroy(this.dotsSections[currentSection]);
     }
     /// <summary>
@@ -211,8 +218,8 @@ public class Line
                 }
                 AddHitToSection(hit);
                 lastHitPoint = hit.point;
+                firstTime = true;
             }
-            firstTime = true;
         }
         return true;
     }

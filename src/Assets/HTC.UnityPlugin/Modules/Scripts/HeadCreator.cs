@@ -10,7 +10,7 @@ public class HeadCreator : MonoBehaviour
 	public GameObject headInstance;
 
 	//Private Variables
-	private HeadCreator instance;
+	private static HeadCreator instance;
 
 	public HeadCreator Instance { get { return instance; } }
 
@@ -19,7 +19,7 @@ public class HeadCreator : MonoBehaviour
 		//Make this singleton
 		if (instance != null)
 		{
-			Destroy(instance);
+			Destroy(this);
 		}
 		else
 		{
