@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using FuzzyLogic.logic;
@@ -75,15 +76,15 @@ public class LibraryTests : SceneTest
         Assert.Equal(Enumerable.Range(0, 10).Select(i => (float)i), WaveFileReader.ReadRecord(pattern + "_0.txt"));
 
         File.WriteAllLines(pattern + "_0.txt", new[] { "1.5", "-0.25" });
-        var culture = System.Globalization.CultureInfo.CurrentCulture;
-        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         try
         {
             Assert.Equal(new[] { 1.5f, -0.25f }, WaveFileReader.ReadRecord(pattern + "_0.txt"));
             new WaveFileReader(pattern, 1, 2, 1).GetChunks(0, 0.5f, out chunks);
             Assert.Equal(new[] { 1.5f, -0.25f }, chunks[0]);
         }
-        finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+        finally { CultureInfo.CurrentCulture = culture; }
     }
 
     [Fact]

@@ -50,17 +50,14 @@ public class Wave
         originResults = new List<int>();
         endResults = new List<int>();
         float time = 0;
-        float accum_time = 0;
         int accum_numberPoints = 0;
         for (int i = 0; i < times.Count; i++)
         {
             time = times[i]; //setting origin time
 
-            accum_time = time;
             accum_numberPoints = 0;
             for (int j = i; (j < times.Count) && (times[j] - time < 1); j++) // accumulating time-frequency. (reaching 1 second)
             {
-                accum_time = times[j];
                 accum_numberPoints++;
             }
             if (accum_numberPoints >= minFrequency && accum_numberPoints <= maxFrequency)

@@ -32,8 +32,8 @@ public class EDFHeader
 {
     public int NumberOfBytesInHeader;
     public int NumberOfDataRecords;
-    public int DurationOfDataRecordInSeconds;
     public float DurationOfDataRecord;
+    public int DurationOfDataRecordInSeconds => (int)DurationOfDataRecord;
     public int NumberOfSignalsInDataRecord;
     public List<EDFSignal> Signals = new List<EDFSignal>();
 }
@@ -62,7 +62,6 @@ public class EDFFile
         position += 44;
         Header.NumberOfDataRecords = ReadInt(8);
         Header.DurationOfDataRecord = ReadFloat(8);
-        Header.DurationOfDataRecordInSeconds = (int)Header.DurationOfDataRecord;
         int ns = Header.NumberOfSignalsInDataRecord = ReadInt(4);
         if (bytes.Length < 256 + ns * 256 || Header.NumberOfBytesInHeader != 256 + ns * 256)
         {
