@@ -583,7 +583,7 @@ public class Controller : MonoBehaviour {
 		Material[] _materials; 
 
 		_materials = headRend.materials;
-		_materials[0].SetTexture("_Agazor", replace);
+		_materials[0].SetTexture("_MainTex", replace);
 		headRend.materials = _materials;
 		headRend.UpdateGIMaterials();
 	}
