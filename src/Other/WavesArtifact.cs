@@ -87,7 +87,7 @@ public class WavesArtifact : MonoBehaviour
         get { return instance; }
     }
 
-	public EEGFileController eeGFileController { get { return eEGFileController;}}
+	public EEGFileController EEGFileController { get { return eEGFileController;}}
 
  
 
@@ -448,21 +448,21 @@ public class WavesArtifact : MonoBehaviour
             string specialChannel = SpecialWave(it);
             if(specialChannel.Length > 0)
             {
-                WaveEnum.FindInfoVoltages(chartValues, out float max2, out int indexMax2, out float avgApp2);
+                WaveEnum.FindInfoVoltages(chartValues, out float maxVoltage, out int maxVoltageIndex, out float averageVoltage);
 
                 switch (specialChannel)
                 {
                     case "EOG":
-                        if (max2 > 50 && avgApp2 > 20) specialResults[0] = true;
+                        if (maxVoltage > 50 && averageVoltage > 20) specialResults[0] = true;
                         break;
                     case "EKG":
-                        if (max2 > 10) specialResults[1] = true;
+                        if (maxVoltage > 10) specialResults[1] = true;
                         break;
                     case "EMG":
-                        if (max2 > 50) specialResults[2] = true;
+                        if (maxVoltage > 50) specialResults[2] = true;
                         break;
                     case "Hengitys":
-                        if (max2 > 20 && avgApp2 > 10) specialResults[3] = true;
+                        if (maxVoltage > 20 && averageVoltage > 10) specialResults[3] = true;
                         break;
                 }
             }
@@ -476,7 +476,7 @@ public class WavesArtifact : MonoBehaviour
         }
         else
         {
-            HeadController.Instance.ChangeStateAccordingToSpecialWake(specialResults);
+            HeadController.Instance.ChangeStateAccordingToSpecialWave(specialResults);
         }
         Destroy(generatedTexture);
         generatedTexture = Instantiate(cloneTexture);

@@ -44,7 +44,7 @@ public class HeadController : MonoBehaviour
         state = kindWave == WaveEnum.THETA ? State.DROWSY : State.NORMAL;
     }
 
-    public void ChangeStateAccordingToSpecialWake(bool[] results)
+    public void ChangeStateAccordingToSpecialWave(bool[] results)
     {
         state = State.NORMAL;
         for (int i = 0; i < results.Length && i < specialStates.Length; i++)

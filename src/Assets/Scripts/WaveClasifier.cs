@@ -26,45 +26,45 @@ public class WaveClasiffier
         const float FLOATMAX = float.MaxValue;
         const float FLOATMIN = float.MinValue;
 
-        float smallestVoltage = FLOATMIN;
-        float highestVoltage = FLOATMAX;
+        float highestVoltage = FLOATMIN;
+        float smallestVoltage = FLOATMAX;
         float actualVoltage, lastVoltage;
         bool isPositiveSlope, wasPositiveSlope;
 
-        int smallestIndex=0, highestIndex=0;
+        int highestIndex=0, smallestIndex=0;
         if(voltages.Count > 1) {
             lastVoltage = voltages[0];
             wasPositiveSlope = (lastVoltage > 0.0f);
-            smallestVoltage = wasPositiveSlope ? lastVoltage : FLOATMIN;
-            highestVoltage = wasPositiveSlope ? FLOATMAX : lastVoltage;
+            highestVoltage = wasPositiveSlope ? lastVoltage : FLOATMIN;
+            smallestVoltage = wasPositiveSlope ? FLOATMAX : lastVoltage;
             for(int i=1; i < voltages.Count; i++) {
                 actualVoltage = voltages[i];
                 isPositiveSlope = (actualVoltage > 0.0f);
                 if(isPositiveSlope == wasPositiveSlope) {
                     if(isPositiveSlope) {
-                        if(actualVoltage > smallestVoltage) {
-                            smallestVoltage = actualVoltage;
-                            smallestIndex=i;
+                        if(actualVoltage > highestVoltage) {
+                            highestVoltage = actualVoltage;
+                            highestIndex=i;
                         }
                     } else {
-                        if(actualVoltage < highestVoltage) {
-                            highestVoltage = actualVoltage;
-                            highestIndex = i;
+                        if(actualVoltage < smallestVoltage) {
+                            smallestVoltage = actualVoltage;
+                            smallestIndex = i;
                         }
                     }
                 } else {
-                    result.Add( wasPositiveSlope ? smallestIndex : highestIndex );
-                    smallestVoltage = isPositiveSlope ? actualVoltage : FLOATMIN;
-                    highestVoltage = isPositiveSlope ? FLOATMAX : actualVoltage;
-                    smallestIndex = highestIndex = i;
+                    result.Add( wasPositiveSlope ? highestIndex : smallestIndex );
+                    highestVoltage = isPositiveSlope ? actualVoltage : FLOATMIN;
+                    smallestVoltage = isPositiveSlope ? FLOATMAX : actualVoltage;
+                    highestIndex = smallestIndex = i;
                 }
                 lastVoltage = actualVoltage;
                 wasPositiveSlope = isPositiveSlope;
             }
-            if( smallestVoltage != FLOATMIN) {
-                result.Add(smallestIndex);
-            } else if(highestVoltage != FLOATMAX) {
+            if( highestVoltage != FLOATMIN) {
                 result.Add(highestIndex);
+            } else if(smallestVoltage != FLOATMAX) {
+                result.Add(smallestIndex);
             }
         }
 

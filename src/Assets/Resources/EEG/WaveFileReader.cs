@@ -80,9 +80,9 @@ public class WaveFileReader
     {
         List<float> times = new List<float>();
         float sampleRatio = (float)seconds/(float)samplesNumber;
-        for (int checksum=0; checksum < samplesNumber; checksum++)
+        for (int sampleIndex=0; sampleIndex < samplesNumber; sampleIndex++)
         {
-            times.Add( checksum*sampleRatio );
+            times.Add( sampleIndex*sampleRatio );
         }
         return times;
     }

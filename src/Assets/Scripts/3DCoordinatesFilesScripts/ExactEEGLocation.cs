@@ -326,14 +326,14 @@ public class ExactEEGLocation : MonoBehaviour
         List<Vector3> allPoints = new List<Vector3>();
         allPoints.Add(origin);//This empty element is the result of get points in other method, but the first time we could see it wrong
 
-        float zLength = destiny.x - origin.x; //If we only use a single axis
+        float xLength = destiny.x - origin.x; //If we only use a single axis
         float yLength = destiny.y - origin.y; //If we only use a single axis
-        float xLength = destiny.z - origin.z; //If we only use a single axis
+        float zLength = destiny.z - origin.z; //If we only use a single axis
 
         int times = 200; //We calculate n points in the ray for checking if the ray is intersecting the head
         for (int i = 1; i <= times; i++)
         {
-            Vector3 new_point = new Vector3(origin.x + (zLength / (times + 1)) * i, origin.y + (yLength / (times + 1)) * i, origin.z + (xLength / (times + 1)) * i); //(origin.z + (zLength / (times + 1)) * i) = zPoint
+            Vector3 new_point = new Vector3(origin.x + (xLength / (times + 1)) * i, origin.y + (yLength / (times + 1)) * i, origin.z + (zLength / (times + 1)) * i); //(origin.z + (zLength / (times + 1)) * i) = zPoint
 
             Ray ray = new Ray(new_point, direction); //Create a ray from the ew_point to the direction
 

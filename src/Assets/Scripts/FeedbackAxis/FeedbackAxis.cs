@@ -27,11 +27,6 @@ public class FeedbackAxis
         }
     }
 
-    public bool NegativeSing
-    {
-        get { return (this._negativeSign); }
-    }
-
     public bool NegativeSign
     {
         get { return (this._negativeSign); }
@@ -75,7 +70,7 @@ public class FeedbackAxis
 
         if (this.AxisSystem == enumerations.Axis.x)
         {
-            if (this.NegativeSing)
+            if (this.NegativeSign)
             {
                 result = "left";
             }
@@ -86,7 +81,7 @@ public class FeedbackAxis
         }
         else if (this.AxisSystem == enumerations.Axis.y)
         {
-            if (this.NegativeSing)
+            if (this.NegativeSign)
             {
                 result = "down";
             }
@@ -97,7 +92,7 @@ public class FeedbackAxis
         }
         else if (this.AxisSystem == enumerations.Axis.z)
         {
-            if (this.NegativeSing)
+            if (this.NegativeSign)
             {
                 result = "backwards";
             }
@@ -113,15 +108,15 @@ public class FeedbackAxis
     {
         if (this.AxisSystem == enumerations.Axis.x)
         {
-            return this.NegativeSing ? enumerations.Direction.left : enumerations.Direction.right;
+            return this.NegativeSign ? enumerations.Direction.left : enumerations.Direction.right;
         }
         else if (this.AxisSystem == enumerations.Axis.y)
         {
-            return this.NegativeSing ? enumerations.Direction.down : enumerations.Direction.up;
+            return this.NegativeSign ? enumerations.Direction.down : enumerations.Direction.up;
         }
         else if (this.AxisSystem == enumerations.Axis.z)
         {
-            return this.NegativeSing ? enumerations.Direction.backwards : enumerations.Direction.forwards;
+            return this.NegativeSign ? enumerations.Direction.backwards : enumerations.Direction.forwards;
         }
         else
         {

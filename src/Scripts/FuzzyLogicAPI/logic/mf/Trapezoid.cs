@@ -110,8 +110,8 @@ namespace FuzzyLogic.logic.mf
         /*Other methods*/
         public double GetArea(double h)
         {
-            double topWidth = right - left;
-            double botWidth = rightTop - leftTop;
+            double botWidth = right - left;
+            double topWidth = rightTop - leftTop;
             double area = (botWidth + topWidth) * h / 2;
             return area;
         }
