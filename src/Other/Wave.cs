@@ -83,7 +83,6 @@ public class Wave
             int currentEnd;
 
             int newOrigin;
-            int newEnd;
 
             bool continueSeries = true;
 
@@ -93,7 +92,6 @@ public class Wave
                 pivotEnd = endResults[itPivot];
 
                 newOrigin = pivotOrigin;
-                newEnd = pivotEnd;
 
                 itPivot = itPivot + 1;
                 continueSeries = true;

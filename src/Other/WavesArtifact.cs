@@ -171,12 +171,10 @@ public class WavesArtifact : MonoBehaviour
     private void DrawScale()
     {
         int y_100_microV = (int)UnitConverter(100);
-        float minHeight = GetMinHeightPoint(1);
         int middleHeight = (int)GetMiddleHeightPoint(1);
-        float maxHeight = GetMaxHeightPoint(1);
 
-        drawF.DrawLine((int)GetVerticalLineWidthPixel(3), (int)middleHeight, (int)GetVerticalLineWidthPixel(4), (int)middleHeight, 5, Color.black, true);
-        drawF.DrawLine((int)GetVerticalLineWidthPixel(3), (int)middleHeight, (int)GetVerticalLineWidthPixel(3), (int)middleHeight + y_100_microV, 3, Color.black, true);
+        drawF.DrawLine((int)GetVerticalLineWidthPixel(3), middleHeight, (int)GetVerticalLineWidthPixel(4), middleHeight, 5, Color.black, true);
+        drawF.DrawLine((int)GetVerticalLineWidthPixel(3), middleHeight, (int)GetVerticalLineWidthPixel(3), middleHeight + y_100_microV, 3, Color.black, true);
     }
 
     public List<string> GetSignalNames()
@@ -364,12 +362,9 @@ public class WavesArtifact : MonoBehaviour
     {
         wavesDTAB = new int[kindWavesNumber];
         Color c;
-        int size = (numberElectrodes - 4);
         bool[] specialResults = new bool[4];
         for (int it = 0; it < numberElectrodes; it++)
         {
-            float MinHeight = GetMinHeightPoint(numberElectrodes - 1 - it);
-            float MaxHeight = GetMaxHeightPoint(numberElectrodes - 1 - it);
             float MiddleHeight = GetMiddleHeightPoint(numberElectrodes - 1 - it);
 
             List<float> chartValues, times;
@@ -639,8 +634,6 @@ public class WavesArtifact : MonoBehaviour
         foreach (int it in channels)
         {
             List<float> chartValues, times;
-            float MinHeight = GetMinHeightPoint(numberElectrodes - 1 - it);
-            float MaxHeight = GetMaxHeightPoint(numberElectrodes - 1 - it);
             float MiddleHeight = GetMiddleHeightPoint(numberElectrodes - 1 - it);
             eEGFileController.GetVolagesAndTImes(it, out chartValues, out times, minTime, maxTime);
             List<Window> windows = CreateWindows(it, chartValues, times, 1);

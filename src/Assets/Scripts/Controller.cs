@@ -142,9 +142,6 @@ public class Controller : MonoBehaviour {
 	 * Rotate the head using the arrows keys.
 	 */
 	public void RotateHeadArrows() {
-		GameObject go = this.gameObject;
-		Vector3 originalRotation = this.transform.rotation.eulerAngles;
-
 		if (Input.GetKey (KeyCode.LeftArrow)) {
 			pushingArrow = true;
 			this.transform.Rotate (Quaternion.Euler (leftRotation).eulerAngles, Space.World);
@@ -293,8 +290,6 @@ public class Controller : MonoBehaviour {
 
 
 	void drawPointsBetween(List<Vector3> dots, Vector2 origin, Vector2 destiny, int precision, int width, List<RaycastHit> hits) {
-		float distance = Vector2.Distance (destiny, origin);
-		float resolution = 0.5f;
 		Vector2 inc = (destiny - origin) / precision;
 		Vector2 mov = origin;
 		Vector2 current;
@@ -569,7 +564,7 @@ public class Controller : MonoBehaviour {
 	 * Renew the projected texture
 	 */ 
 	public void RenewTexture () {
-		modifiedTexture = Instantiate(texture) as Texture2D;
+		modifiedTexture = Instantiate(texture);
 		ModifyMaterialMaps (modifiedTexture);
 		headRend.material.mainTexture = modifiedTexture;
 
@@ -850,8 +845,6 @@ public class Controller : MonoBehaviour {
 	 * precision sets the number of dots created
 	 */ 
 	public List<Vector2> CalculateDotsBetweenOriginDest (Vector2 origin, Vector2 destiny, int precision) {
-		float distance = Vector2.Distance (destiny, origin);
-		float resolution = 0.5f;
 		Vector2 inc = (destiny - origin)/precision;
 		Vector2 mov = origin;
 		Vector2 current;

@@ -125,7 +125,6 @@ public class EEGElectrodeController : MonoBehaviour {
         {
             foreach (var par in electrodes)
             {
-                var key = par.Key;
                 var list = par.Value;
                 for (int i = list.Count-1; i >= 0; i--)
                 {

@@ -24,7 +24,7 @@ public class WaveFileReader
         this.seconds = seconds;
         records = new string[chartsNumber][]; 
         times  = GetTime();
-        secondsInSample = (float)seconds/(float)samplesNumber;
+        secondsInSample = (float)seconds/samplesNumber;
         ReadFile();
     }
 
@@ -79,7 +79,7 @@ public class WaveFileReader
     public List<float> GetTime()
     {
         List<float> times = new List<float>();
-        float sampleRatio = (float)seconds/(float)samplesNumber;
+        float sampleRatio = (float)seconds/samplesNumber;
         for (int sampleIndex=0; sampleIndex < samplesNumber; sampleIndex++)
         {
             times.Add( sampleIndex*sampleRatio );

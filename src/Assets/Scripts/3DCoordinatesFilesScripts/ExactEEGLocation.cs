@@ -146,8 +146,6 @@ public class ExactEEGLocation : MonoBehaviour
 
         Vector3 result = LineLineIntersection(midAB, midABdirection, midAC, midACdirection);
 
-        float distance = Vector3.Distance(result, A);
-
         return result;
     }
 

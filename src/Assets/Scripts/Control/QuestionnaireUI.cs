@@ -79,9 +79,8 @@ public class QuestionnaireUI : MonoBehaviour {
         img = questionUI.GetComponent<Image>();
         originalColor = img.color;
         questionAnimator = questionUI.GetComponent<Animator>();
-        string s = string.Empty;
         correctAnswersImg.fillAmount = incorrectAnswersImg.fillAmount = doubtAnswersImg.fillAmount = 0;
-        correctAnswersText.text = incorrectAnswersText.text = doubtAnswersText.text = s;
+        correctAnswersText.text = incorrectAnswersText.text = doubtAnswersText.text = string.Empty;
         mark.text = "0";
         questions = questionnaire.GetQuestions();
 
@@ -183,11 +182,11 @@ public class QuestionnaireUI : MonoBehaviour {
             incorrectAnswersText.text = WavesArtifact.Instance.error + "/" + value;
             doubtAnswersText.text = (WavesArtifact.Instance.ok + WavesArtifact.Instance.error) + "/" + value;
 
-            correctAnswersImg.fillAmount = (float)(WavesArtifact.Instance.ok) / (float)value;
-            incorrectAnswersImg.fillAmount = (float)(WavesArtifact.Instance.error) / (float)value;
-            doubtAnswersImg.fillAmount = (float)(WavesArtifact.Instance.ok + WavesArtifact.Instance.error) / (float)value;
+            correctAnswersImg.fillAmount = (float)WavesArtifact.Instance.ok / value;
+            incorrectAnswersImg.fillAmount = (float)WavesArtifact.Instance.error / value;
+            doubtAnswersImg.fillAmount = (float)(WavesArtifact.Instance.ok + WavesArtifact.Instance.error) / value;
 
-            mark.text = System.Math.Round((float)(WavesArtifact.Instance.ok) / (float)value, 2) * 10 + "";
+            mark.text = System.Math.Round((float)WavesArtifact.Instance.ok / value, 2) * 10 + "";
 
         }
     }

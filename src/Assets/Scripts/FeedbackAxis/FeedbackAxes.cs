@@ -66,7 +66,6 @@ public class FeedbackAxes : IEnumerable<FeedbackAxis>
         exactFeedback_FuzzyFeedback.Append("Distance: " + Vector3.Distance(exactPoint, headPoint) + "\n");//This is just printed to say that the average distance in the x,y or z axis is the next result
 
         exactFeedback_FuzzyFeedback.Append("Exact evaluation\n");
-        int index = 0;
         foreach (FeedbackAxis f in this)
         {
             exactEvaluation_FuzzyEvaluation.Add(f.ExactEvaluationToString(scaler));

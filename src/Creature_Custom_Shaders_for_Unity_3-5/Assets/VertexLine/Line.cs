@@ -100,8 +100,6 @@ public class Line
     public void CreateSection()
     {
         List<RaycastHit> hits = new List<RaycastHit>();
-        List<GameObject> dots = new List<GameObject>();
-
         List<Vector3> points = new List<Vector3>();
         this.hitSections.Add(hits);
         this.localPoints.Add(points);
@@ -300,8 +298,6 @@ public class Line
             Debug.Log("Distance: " + distance + " sectionIndex: " + sectionIndex + " index: " +index);
 
                 CreateText(sectionIndex, index, (percentage*100)+"%");
-                RaycastHit hit = hitSections[sectionIndex][index];
-                Vector3 normal = hit.normal;
                 Vector3 point = this.TheHead.transform.TransformPoint(localPoints[sectionIndex][index]);
                 CreateSphere(point, Color.blue);
         }
@@ -502,7 +498,7 @@ public class Line
         Vector3 normal = Controller.Instance.GetAvarageOfNormals(Controller.Instance.GetTrianglesIndexesOfHit(hit));
 
         GameObject g1;
-        g1 = UnityEngine.Object.Instantiate(textPrefab) as GameObject;
+        g1 = UnityEngine.Object.Instantiate(textPrefab);
         g1.transform.LookAt(normal);
         TextMesh t1 = g1.GetComponent<TextMesh>();
         t1.text = text3D;
@@ -521,7 +517,7 @@ public class Line
         Vector3 normal = Controller.Instance.GetAvarageOfNormals(Controller.Instance.GetTrianglesIndexesOfHit(hit));
 
         GameObject g1;
-        g1 = UnityEngine.Object.Instantiate(textPrefab) as GameObject;
+        g1 = UnityEngine.Object.Instantiate(textPrefab);
         g1.transform.LookAt(normal);
         TextMesh t1 = g1.GetComponent<TextMesh>();
         t1.text = text3D;
@@ -611,8 +607,6 @@ public class Line
             UnityEngine.Object.Destroy(go);
 
         }
-        dots = new List<GameObject>();
-        dots = new List<GameObject>();
         AssignMaterial(meshCombiner);
         meshCombiner.transform.GetComponent<MeshFilter>().sharedMesh.RecalculateBounds();
         meshCombiner.transform.GetComponent<MeshFilter>().sharedMesh.RecalculateNormals();

@@ -125,7 +125,6 @@ namespace FuzzyLogic.logic
             double denominator = 0;
             double numerator = 0;
             double maxmfValueOfInput;
-            int numberOfMf = membershipFunctions.Count;
             double mfValueOnInput;
             double maxYallMfs = 0;
             double maxYmf = 0;
