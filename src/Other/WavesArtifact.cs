@@ -50,7 +50,7 @@ public class WavesArtifact : MonoBehaviour
     private int counter;
 
     public float minTime;
-    public float maxTime = 5;
+    public float maxTime = refreshTime;
     private bool EndShowWave = true;
 
     private bool stopGame;
@@ -207,7 +207,7 @@ public class WavesArtifact : MonoBehaviour
             if (CurrentTime > maxTime && CurrentTime < MAX_TIME)
             {
                 minTime = maxTime;
-                maxTime += 5;
+                maxTime += refreshTime;
                 ShowWaveBlock();
                 TimeSlider.Instance.UpdateSlide(minTime / MAX_TIME);
             }
@@ -226,7 +226,7 @@ public class WavesArtifact : MonoBehaviour
         if (minValue >= 0 && maxValue >= 0)
         {
             minTime = minValue;
-            maxTime = minTime + 5;
+            maxTime = minTime + refreshTime;
             StopAllCoroutines();
 
             ShowWaveBlock();
@@ -243,17 +243,17 @@ public class WavesArtifact : MonoBehaviour
     private void FindClosestTimeInterval(float value, out int minValue, out int maxValue)
     {
         minValue = maxValue = -1;
-        for (int it = 0; it <= MAX_TIME + MAX_TIME % 5; it += 5)
+        for (int it = 0; it <= MAX_TIME + MAX_TIME % refreshTime; it += refreshTime)
         {
-            if (value >= it && value < it + 5 && it + 5 < MAX_TIME + MAX_TIME % 5)
+            if (value >= it && value < it + refreshTime && it + refreshTime < MAX_TIME + MAX_TIME % refreshTime)
             {
-                maxValue = it + 5;
+                maxValue = it + refreshTime;
                 minValue = it;
                 break;
             }
-            else if (it + 5 > MAX_TIME + MAX_TIME % 5)
+            else if (it + refreshTime > MAX_TIME + MAX_TIME % refreshTime)
             {
-                minValue = it - 5;
+                minValue = it - refreshTime;
                 maxValue = it;
                 break;
             }
@@ -448,16 +448,16 @@ public class WavesArtifact : MonoBehaviour
                 switch (specialChannel)
                 {
                     case "EOG":
-                        if (maxVoltage > 50 && averageVoltage > 20) specialResults[0] = true;
+                        if (maxVoltage > 50 && averageVoltage > 20) specialResults[WaveEnum.EOG] = true;
                         break;
                     case "EKG":
-                        if (maxVoltage > 10) specialResults[1] = true;
+                        if (maxVoltage > 10) specialResults[WaveEnum.EKG] = true;
                         break;
                     case "EMG":
-                        if (maxVoltage > 50) specialResults[2] = true;
+                        if (maxVoltage > 50) specialResults[WaveEnum.EMG] = true;
                         break;
                     case "Hengitys":
-                        if (maxVoltage > 20 && averageVoltage > 10) specialResults[3] = true;
+                        if (maxVoltage > 20 && averageVoltage > 10) specialResults[WaveEnum.Hengitys] = true;
                         break;
                 }
             }
@@ -592,7 +592,7 @@ public class WavesArtifact : MonoBehaviour
         widthDivision = (originalTexture.width * 0.95f) / verticalLines;
         CurrentTime = 0;
         minTime = 0;
-        maxTime = 5;
+        maxTime = refreshTime;
 
         MAX_TIME = eEGFileController.GetMaxNumberSeconds();
     }
@@ -658,9 +658,9 @@ public class WavesArtifact : MonoBehaviour
 
     public void PreviousWaves()
     {
-        if (minTime - 5 >= 0)
+        if (minTime - refreshTime >= 0)
         {
-            ChangeWaves(minTime - 5);
+            ChangeWaves(minTime - refreshTime);
         }
         else
         {
@@ -690,11 +690,11 @@ public class WavesArtifact : MonoBehaviour
     }
     public void NextWaves()
     {
-        if(minTime + 5 <= (MAX_TIME / 5)*5 + 5)
+        if(minTime + refreshTime <= (MAX_TIME / refreshTime)*refreshTime + refreshTime)
         {
             if (CurrentTime < MAX_TIME)
             {
-                ChangeWaves(minTime + 5);
+                ChangeWaves(minTime + refreshTime);
             }
             else
             {

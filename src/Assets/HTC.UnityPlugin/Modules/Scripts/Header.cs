@@ -11,8 +11,8 @@ using UnityEngine.UI;
 public class Header : MonoBehaviour
 {
 	//Public Variables
-	public GameObject[] parentEntries = new GameObject[4];
-	public GameObject[] childEntries = new GameObject[4];
+	public GameObject[] parentEntries = new GameObject[entryNumber];
+	public GameObject[] childEntries = new GameObject[entryNumber];
 
 	public const int entryNumber = 4;
 	private Color defaultColor = ColorUtilities.hexToColor ("FFFFFFFF");

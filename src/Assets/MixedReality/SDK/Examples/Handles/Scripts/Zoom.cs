@@ -11,7 +11,7 @@ public class Zoom : MonoBehaviour
     private const float b = 80;
 
     static float defaultValue = 45f;
-    static float sliderDefaultValue = Normalize(defaultValue, 10f, 80f, 1f, 0f);
+    static float sliderDefaultValue = Normalize(defaultValue, a, b, xMin, xMax);
 
     void Start()
     {
