@@ -7,7 +7,7 @@ using FuzzyLogic.logic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The library jobs (L1 to L5): the classes the scenes compute with.</summary>
+/// <summary>The library jobs: the classes the scenes compute with.</summary>
 public class LibraryTests : SceneTest
 {
     public static string Recording(string name = "Recording.edf") =>
@@ -22,7 +22,7 @@ public class LibraryTests : SceneTest
     }
 
     [Fact]
-    public void L1_FuzzyEvaluationByWeightedAverageAndCentroid()
+    public void FuzzyEvaluationByWeightedAverageAndCentroid()
     {
         Assert.Equal(("exact", 10), Evaluate(0.2));
         var (mark, value) = Evaluate(5);
@@ -33,7 +33,7 @@ public class LibraryTests : SceneTest
     }
 
     [Fact]
-    public void L2_WaveAnalysisFindsExtremesAndWavesOfEachBand()
+    public void WaveAnalysisFindsExtremesAndWavesOfEachBand()
     {
         var voltages = new List<float> { 1, 3, 2, -1, -4, -2, 2, 5, 1 };
         var classifier = new WaveClasiffier();
@@ -61,7 +61,7 @@ public class LibraryTests : SceneTest
     }
 
     [Fact]
-    public void L3_WaveFileReaderReadsTextRecordingsByTime()
+    public void WaveFileReaderReadsTextRecordingsByTime()
     {
         string pattern = Path.Combine(Path.GetTempPath(), "wave" + Guid.NewGuid().ToString("N"));
         for (int chart = 0; chart < 2; chart++)
@@ -88,7 +88,7 @@ public class LibraryTests : SceneTest
     }
 
     [Fact]
-    public void L4_EdfRecordingsAreReadByChannelAndTime()
+    public void EdfRecordingsAreReadByChannelAndTime()
     {
         var file = new EEGFileController(Recording());
         Assert.Equal(new[] { "Fp1", "Fp2", "F7" }, file.signalNames.Take(3));
@@ -117,7 +117,7 @@ public class LibraryTests : SceneTest
     }
 
     [Fact]
-    public void L5_UtilitiesScaleConvertAndName()
+    public void UtilitiesScaleConvertAndName()
     {
         Assert.Equal(0.5f, EEGUtilities.normalizate(0, 1, 0f), 5);
         Assert.Equal(150f, EEGUtilities.normalizate(100, 200, 0, 10, 5), 5);

@@ -4,13 +4,13 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The jobs of the electrode-placement trainer (P1 to P13), each from the example's start.</summary>
+/// <summary>The jobs of the electrode-placement trainer, each from the example's start.</summary>
 public class PlacementTests : SceneTest
 {
     const string Centre = "mouse 400 300";
 
     [Fact]
-    public void P1_TheHeadAndFeedbackChosenInTheMenuAreUsed()
+    public void TheHeadAndFeedbackChosenInTheMenuAreUsed()
     {
         Run("load EEGMenu", "choose HeadDropDown 1", "choose MenuDropDown 0", "load EEGPlacement");
 
@@ -21,7 +21,7 @@ public class PlacementTests : SceneTest
     }
 
     [Fact]
-    public void P2_SelectingAnElectrodeShowsItsNameAndAttempts()
+    public void SelectingAnElectrodeShowsItsNameAndAttempts()
     {
         string output = Run("load EEGPlacement", "click Fp1");
 
@@ -31,7 +31,7 @@ public class PlacementTests : SceneTest
     }
 
     [Fact]
-    public void P3_PlacingGivesFeedbackUntilCorrectOrOutOfAttempts()
+    public void PlacingGivesFeedbackUntilCorrectOrOutOfAttempts()
     {
         Run("load EEGPlacement", "click Fp1");
         string exact = Click(Point(Exact("Fp1")));
@@ -56,7 +56,7 @@ public class PlacementTests : SceneTest
     }
 
     [Fact]
-    public void P4_TheFeedbackDropdownChangesWhatIsShown()
+    public void TheFeedbackDropdownChangesWhatIsShown()
     {
         Run("load EEGPlacement", "click Fp1");
         Click(Centre);
@@ -71,7 +71,7 @@ public class PlacementTests : SceneTest
     }
 
     [Fact]
-    public void P5_RotatingTheHeadRecomputesTheFeedback()
+    public void RotatingTheHeadRecomputesTheFeedback()
     {
         Run("load EEGPlacement", "click Fp1");
         Click(Centre);
@@ -89,7 +89,7 @@ public class PlacementTests : SceneTest
     }
 
     [Fact]
-    public void P6_DeleteModeRemovesTheClickedElectrodeAndClearAllRemovesTheRest()
+    public void DeleteModeRemovesTheClickedElectrodeAndClearAllRemovesTheRest()
     {
         Run("load EEGPlacement", "click Fp1");
         Click(Centre);
@@ -119,7 +119,7 @@ public class PlacementTests : SceneTest
     }
 
     [Fact]
-    public void P7_MarksAreDrawnOnTheHeadTextureUndoneAndCleaned()
+    public void MarksAreDrawnOnTheHeadTextureUndoneAndCleaned()
     {
         Run("load EEGPlacement", "click MarksTab", "click activateDrawOnHeadOption");
         Run("mouse 380 300", "press 0", "mouse 420 310", "release 0");
@@ -143,7 +143,7 @@ public class PlacementTests : SceneTest
     static string[] Marks() => Marks3d().Select(t => t.GetComponent<TextMesh>().text).ToArray();
 
     [Fact]
-    public void P8_ALineIsDrawnInSectionsAndSavedWithMarks()
+    public void ALineIsDrawnInSectionsAndSavedWithMarks()
     {
         Run("load EEGPlacement");
         DrawLine("mouse 350 300", "mouse 420 320", "mouse 450 380");
@@ -169,7 +169,7 @@ public class PlacementTests : SceneTest
     }
 
     [Fact]
-    public void P9_TheListOfLinesShowsSelectsChangesMarksAndDeletes()
+    public void TheListOfLinesShowsSelectsChangesMarksAndDeletes()
     {
         Run("load EEGPlacement");
         DrawLine("mouse 350 300", "mouse 420 320");
@@ -188,7 +188,7 @@ public class PlacementTests : SceneTest
     }
 
     [Fact]
-    public void P10_NotificationsAreCappedAndClosable()
+    public void NotificationsAreCappedAndClosable()
     {
         Run("load EEGPlacement");
         for (int i = 0; i < 6; i++)
@@ -203,7 +203,7 @@ public class PlacementTests : SceneTest
     }
 
     [Fact]
-    public void P11_HeaderTabsAndPlaceRemoveColours()
+    public void HeaderTabsAndPlaceRemoveColours()
     {
         Run("load EEGPlacement");
         Assert.Equal(FontStyle.Bold, Find<Text>("ElectrodesTab").fontStyle);
@@ -220,7 +220,7 @@ public class PlacementTests : SceneTest
     }
 
     [Fact]
-    public void P12_TheZoomSliderSetsTheCameraAndItsLabel()
+    public void TheZoomSliderSetsTheCameraAndItsLabel()
     {
         Run("load EEGPlacement", "click OptionsTab");
         Assert.Equal(45, Camera.main.fieldOfView, 3);
@@ -230,7 +230,7 @@ public class PlacementTests : SceneTest
     }
 
     [Fact]
-    public void P13_AllElectrodesDoneStoresTheMarksAndShowsTheResult_ExitGoesToTheMenu()
+    public void AllElectrodesDoneStoresTheMarksAndShowsTheResult_ExitGoesToTheMenu()
     {
         Assert.Contains("scene EEGMenu", Run("load EEGPlacement", "click OptionsTab", "click Exit"));
 

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The jobs of the EEG chart reader (W1 to W6), each from the example's start.</summary>
+/// <summary>The jobs of the EEG chart reader, each from the example's start.</summary>
 public class WavesTests : SceneTest
 {
     static WavesArtifact Waves => WavesArtifact.Instance;
@@ -21,7 +21,7 @@ public class WavesTests : SceneTest
     }
 
     [Fact]
-    public void W1_TheDefaultRecordingIsDrawnAndPlayed()
+    public void TheDefaultRecordingIsDrawnAndPlayed()
     {
         string output = Run("load EEGWaves");
         Assert.Contains("FileName: \"<i>file:</i> Recording.edf\"", output);
@@ -41,7 +41,7 @@ public class WavesTests : SceneTest
     }
 
     [Fact]
-    public void W2_PagesTurnPausesAndSeeks()
+    public void PagesTurnPausesAndSeeks()
     {
         Run("load EEGWaves");
         Texture2D shown = Waves.cloneTexture, generated = Waves.generatedTexture;
@@ -64,7 +64,7 @@ public class WavesTests : SceneTest
     }
 
     [Fact]
-    public void W3_AnotherRecordingFromTheDropdownOrTheOpenFileDialog()
+    public void AnotherRecordingFromTheDropdownOrTheOpenFileDialog()
     {
         string folder = Path.Combine(Application.streamingAssetsPath, "waveFiles", "EDF+");
         Assert.Contains("Recording3.edf", Run("load EEGWaves", "choose RecordingsDropDown 3"));
@@ -81,7 +81,7 @@ public class WavesTests : SceneTest
     }
 
     [Fact]
-    public void W4_AIModeColoursTheWindowsAndTheSpecialChannelsSetTheHeadsState()
+    public void AIModeColoursTheWindowsAndTheSpecialChannelsSetTheHeadsState()
     {
         Run("load EEGWaves", "click ChangeAImode");
         Assert.True(Find<Image>("ChangeAImode").color == Color.green);
@@ -102,7 +102,7 @@ public class WavesTests : SceneTest
     }
 
     [Fact]
-    public void W5_TheQuestionnaireShowsEachQuestionScoresItAndEnds()
+    public void TheQuestionnaireShowsEachQuestionScoresItAndEnds()
     {
         string output = Run("load EEGWaves", "click SetQuestionMode", "wait 1");
         Assert.Contains("QuestionTitle: \"Does the following wave have any distorsion?\"", output);
@@ -128,7 +128,7 @@ public class WavesTests : SceneTest
     }
 
     [Fact]
-    public void W6_ZoomTextSizesIconsEyesAndTheLineTextureToggle()
+    public void ZoomTextSizesIconsEyesAndTheLineTextureToggle()
     {
         Run("load EEGWaves", "scroll Chart 3");
         Assert.Equal(1.3f, Find<Transform>("Chart").localScale.x, 3);
@@ -154,7 +154,7 @@ public class WavesTests : SceneTest
     }
 
     [Fact]
-    public void W6_LineMarksFaceTheCamera()
+    public void LineMarksFaceTheCamera()
     {
         Run("load EEGPlacement", "click LinesTab", "click activateLineOption");
         Click("mouse 350 300");
